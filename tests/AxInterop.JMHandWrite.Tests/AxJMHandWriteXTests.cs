@@ -53,7 +53,6 @@ namespace AxJMHandWrite.Tests
         {
             this.pad.Enabled = false;
             Assert.False(this.pad.Enabled);
-            this.pad.Enabled = true;
             JMHandWriteX ocx = Host();
             this.pad.Enabled = false;
             Assert.False(ocx.Enabled);
