@@ -3,7 +3,6 @@ using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Axi = System.Windows.Forms.AxHost;
 namespace AxJMHandWrite
 {
     /// <summary>
@@ -12,7 +11,7 @@ namespace AxJMHandWrite
     /// </summary>
     [DesignTimeVisible(true)]
     [ClsidAttribute("{99f25cd9-e9cd-4ff4-a555-58ae3ad32ba5}")]
-    public class AxJMHandWriteX : Axi
+    public class AxJMHandWriteX : AxHost
     {
         private JMHandWrite.IJMHandWriteX ocx;
         private AxJMHandWriteXEventMulticaster eventMulticaster;
