@@ -273,18 +273,15 @@ namespace AxJMHandWrite
         /// </summary>
         public virtual void OnActivate()
         {
-            System.EventArgs e = new System.EventArgs();
-            this.parent.RaiseOnOnActivate(parent, e);
+            this.parent.RaiseOnOnActivate(parent, new System.EventArgs());
         }
         public virtual void OnDeactivate()
         {
-            System.EventArgs e = new System.EventArgs();
-            this.parent.RaiseOnOnDeactivate(parent, e);
+            this.parent.RaiseOnOnDeactivate(parent, new System.EventArgs());
         }
         public virtual void OnRecognizerContext(string contextList)
         {
-            IJMHandWriteXEvents_OnRecognizerContextEvent e = new IJMHandWriteXEvents_OnRecognizerContextEvent(contextList);
-            this.parent.RaiseOnOnRecognizerContext(parent, e);
+            this.parent.RaiseOnOnRecognizerContext(parent, new IJMHandWriteXEvents_OnRecognizerContextEvent(contextList));
         }
     }
 
